@@ -1076,19 +1076,18 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                         {
                             Dictionary<int, string> rightColumnList = new Dictionary<int, string>();
                             this.GetEnumData(itemParam, ref rightColumnList);
-                            // Each enum value is stored as a single compareFlag-0 entry under key
-                            // 0. With more than one enum entry, the second Add to Dictionary_CH
-                            // throws a duplicate-key error.
+                            // Each enum value is stored as a single compareFlag-0 entry, in enum
+                            // order, in one list under key 0.
+                            List<ST_RANGE_INFO> RangeList = new List<ST_RANGE_INFO>();
                             foreach (KeyValuePair<int, string> pair in rightColumnList)
                             {
-                                List<ST_RANGE_INFO> RangeList = new List<ST_RANGE_INFO>();
-                                Dictionary<int, List<ST_RANGE_INFO>> Dictionary_RADIO = new Dictionary<int, List<ST_RANGE_INFO>>();
                                 stTempRange.compareFlag = 0;
                                 stTempRange.rangeValue = pair.Key;
                                 RangeList.Add(stTempRange);
-                                Dictionary_RADIO.Add(0, RangeList);
-                                Dictionary_CH.Add(0, Dictionary_RADIO);
                             }
+                            Dictionary<int, List<ST_RANGE_INFO>> Dictionary_RADIO = new Dictionary<int, List<ST_RANGE_INFO>>();
+                            Dictionary_RADIO.Add(0, RangeList);
+                            Dictionary_CH.Add(0, Dictionary_RADIO);
                             break;
                         }
                     case EMSFDEF_PROFILE_DATATYPE.EMSFDEF_PROFILE_DATATYPE_RANGE:
