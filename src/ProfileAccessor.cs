@@ -1211,7 +1211,7 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
             if (-1 == iBracketL)
             {// 以下もないなら
                 // 以下のチェック
-                iBracketL = szRangeStr.IndexOf(PROFILE_RANGE_UNDER);
+                iBracketL = szRangeStr.LastIndexOf(PROFILE_RANGE_UNDER);
                 if (-1 == iBracketL)
                 {// 以下もないなら無限扱い（基本ないだろうけど・・・）
                     return false;

@@ -73,6 +73,10 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                 // Condition 1: the lower bound is the minimum of row 1 of the table at Limits.ByMode.
                 Assert.Equal(new[] { Bound(EST_RANGE_COMPARE.EST_RANGE_COMPARE_UNDER, -5), Bound(EST_RANGE_COMPARE.EST_RANGE_COMPARE_MORE_EQUAL, 100) }, rangeList[0][1][0]);
                 Assert.Equal(new[] { Bound(EST_RANGE_COMPARE.EST_RANGE_COMPARE_UNDER_EQUAL, 0), Bound(EST_RANGE_COMPARE.EST_RANGE_COMPARE_MORE_EQUAL, 200) }, Assert.Single(rangeList[1]).Value[0]);
+
+                // "($(Limits.ByMode.),400)": the ")" that closes the range is the last one, not the reference's.
+                Assert.True(accessor.GetRangeInfo("Params", ".Span", ref rangeList));
+                Assert.Equal(new[] { Bound(EST_RANGE_COMPARE.EST_RANGE_COMPARE_UNDER, -50), Bound(EST_RANGE_COMPARE.EST_RANGE_COMPARE_MORE, 400) }, rangeList[0][0][0]);
             }
         }
 
