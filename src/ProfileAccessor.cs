@@ -817,9 +817,10 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                             {
                                 if ((uint)EMSFDEF_PROFILE_DATATYPE.EMSFDEF_PROFILE_DATATYPE_ENUM == item.CheckDataType())
                                 {
-                                    // The return value is ignored, so a bad enum can leave a
-                                    // partial column.
-                                    GetEnumData(item, ref rightColumnList);
+                                    if (false == GetEnumData(item, ref rightColumnList))
+                                    {
+                                        return false;
+                                    }
                                 }
                                 else if ((uint)EMSFDEF_PROFILE_DATATYPE.EMSFDEF_PROFILE_DATATYPE_RANGE == item.CheckDataType())
                                 {
@@ -911,13 +912,13 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                                         int intData = 0;
                                         if (false == this.ChangeProfileStringToInt(strData, ref intData))
                                         {
+                                            ClrMSF_Profile_ElemInfo.ReleaseItemArray(itemList2);
                                             return false;
                                         }
                                         valTemp.Add(intData);
                                     }
                                     // The items returned by GetMultipleData are released once
-                                    // their values have been copied. A parse failure returns early
-                                    // and skips this release.
+                                    // their values have been copied, or when one fails to parse.
                                     ClrMSF_Profile_ElemInfo.ReleaseItemArray(itemList2);
                                 }
                                 else if ((uint)EMSFDEF_PROFILE_DATATYPE.EMSFDEF_PROFILE_DATATYPE_RANGE == item.CheckDataType())
@@ -1007,7 +1008,10 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                     case EMSFDEF_PROFILE_DATATYPE.EMSFDEF_PROFILE_DATATYPE_ENUM:
                         {
                             Dictionary<int, string> rightColumnList = new Dictionary<int, string>();
-                            this.GetEnumData(itemParam, ref rightColumnList);
+                            if (false == this.GetEnumData(itemParam, ref rightColumnList))
+                            {
+                                return false;
+                            }
                             Dictionary<int, Dictionary<int, string>> buff = new Dictionary<int, Dictionary<int, string>>();
                             // A plain enum has no condition, so its options go under condition key
                             // 0.
@@ -1075,7 +1079,10 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                     case EMSFDEF_PROFILE_DATATYPE.EMSFDEF_PROFILE_DATATYPE_ENUM:
                         {
                             Dictionary<int, string> rightColumnList = new Dictionary<int, string>();
-                            this.GetEnumData(itemParam, ref rightColumnList);
+                            if (false == this.GetEnumData(itemParam, ref rightColumnList))
+                            {
+                                return false;
+                            }
                             // Each enum value is stored as a single compareFlag-0 entry, in enum
                             // order, in one list under key 0.
                             List<ST_RANGE_INFO> RangeList = new List<ST_RANGE_INFO>();
@@ -1599,6 +1606,7 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                                         int intData = 0;
                                         if (false == this.ChangeProfileStringToInt(strData, ref intData))
                                         {
+                                            ClrMSF_Profile_ElemInfo.ReleaseItemArray(itemList2);
                                             return false;
                                         }
                                         valTemp.Add(intData);
