@@ -1291,7 +1291,7 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                     return false;
                 }
                 Mileria.GXW3.Utility.Managed.ProfileAnalyzer.ClrMSF_Profile_PartInfo partInfo;
-                partInfo = partInfo = sectionInfo.Get(szKeyPart);
+                partInfo = sectionInfo.Get(szKeyPart);
                 if (null == partInfo)
                 {
                     return false;
@@ -1788,7 +1788,7 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                     return false;
                 }
                 Mileria.GXW3.Utility.Managed.ProfileAnalyzer.ClrMSF_Profile_PartInfo partInfo;
-                partInfo = partInfo = sectionInfo.Get(szKeyPart);
+                partInfo = sectionInfo.Get(szKeyPart);
                 if (null == partInfo)
                 {
                     return false;
