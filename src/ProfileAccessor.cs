@@ -272,19 +272,17 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
             {
                 List<ClrMSF_Profile_ItemInfo> itemList = new List<ClrMSF_Profile_ItemInfo>();
                 element.Get(itemList);
-                List<ClrMSF_Profile_ItemInfo> filterList = itemList;
 
                 IEnumerable<ClrMSF_Profile_ItemInfo> filtered =
-                    from ClrMSF_Profile_ItemInfo item in filterList
+                    from item in itemList
                     where (uint)EMSFDEF_PROFILE_ITEMTYPE.EMSFDEF_PROFILE_ITEMTYPE_NAME == item.GetItemType()
                     && name == item.GetStringData()
                     select item;
 
                 if (filtered.Any())
                 {
-                    List<ClrMSF_Profile_ItemInfo> filterList2 = itemList;
                     IEnumerable<ClrMSF_Profile_ItemInfo> targetItemList =
-                        from ClrMSF_Profile_ItemInfo item in filterList2
+                        from item in itemList
                         where (uint)itemType == item.GetItemType()
                         select item;
                     if (targetItemList.Any())
