@@ -232,7 +232,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
             List<ClrMSF_Profile_PartInfo> partList = new List<ClrMSF_Profile_PartInfo>();
             sectionInfo.Get((uint)partType, partList);
 
-            List<ClrMSF_Profile_ItemInfo> itemList = new List<ClrMSF_Profile_ItemInfo>();
             IEnumerable<ClrMSF_Profile_PartInfo> filterList =
                 from x in partList
                 where szPartLabel == x.GetPartLabel()
@@ -361,7 +360,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                                     continue;
                                 }
 
-                                List<ClrMSF_Profile_ItemInfo> itemList = new List<ClrMSF_Profile_ItemInfo>();
                                 ClrMSF_Profile_ItemInfo itemInfo = element.Get((uint)EMSFDEF_PROFILE_ITEMTYPE.EMSFDEF_PROFILE_ITEMTYPE_ARG);
                                 if (null != itemInfo)
                                 {
@@ -386,7 +384,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                                                             continue;
                                                         }
 
-                                                        int iErrFlag = 0;
                                                         ClrMSF_Profile_ItemInfo itemInfo3 = element2.Get((uint)EMSFDEF_PROFILE_ITEMTYPE.EMSFDEF_PROFILE_ITEMTYPE_ENUM);
                                                         if (null != itemInfo3)
                                                         {
@@ -405,7 +402,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                                                                     element3.Get(itemList4);
 
                                                                     int count = 0;
-                                                                    iErrFlag = 0;
                                                                     for (int i = 0; i < itemList4.Count; i++)
                                                                     {
                                                                         ClrMSF_Profile_ItemInfo item3 = itemList4[i];
@@ -564,7 +560,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                                     continue;
                                 }
 
-                                List<ClrMSF_Profile_ItemInfo> itemList = new List<ClrMSF_Profile_ItemInfo>();
                                 ClrMSF_Profile_ItemInfo itemInfo = element.Get((uint)EMSFDEF_PROFILE_ITEMTYPE.EMSFDEF_PROFILE_ITEMTYPE_ARG);
                                 if (null != itemInfo)
                                 {
@@ -590,7 +585,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                                                             continue;
                                                         }
 
-                                                        int iErrFlag = 0;
                                                         ClrMSF_Profile_ItemInfo itemInfo3 = element2.Get((uint)EMSFDEF_PROFILE_ITEMTYPE.EMSFDEF_PROFILE_ITEMTYPE_ENUM);
                                                         if (null != itemInfo3)
                                                         {
@@ -605,7 +599,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                                                                     List<ClrMSF_Profile_ItemInfo> itemList4 = new List<ClrMSF_Profile_ItemInfo>();
                                                                     element3.Get(itemList4);
                                                                     int count = 0;
-                                                                    iErrFlag = 0;
 
                                                                     for (int i = 0; i < itemList4.Count; i++)
                                                                     {
@@ -999,7 +992,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                     return false;
                 }
 
-                List<ClrMSF_Profile_ElemInfo> elemtEnumList = new List<ClrMSF_Profile_ElemInfo>();
                 EMSFDEF_PROFILE_DATATYPE dataTypeENUM = (EMSFDEF_PROFILE_DATATYPE)itemParam.CheckDataType();
                 switch (dataTypeENUM)
                 {
@@ -1070,7 +1062,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                     return false;
                 }
 
-                List<ClrMSF_Profile_ElemInfo> elemtEnumList = new List<ClrMSF_Profile_ElemInfo>();
                 EMSFDEF_PROFILE_DATATYPE dataTypeENUM = (EMSFDEF_PROFILE_DATATYPE)itemParam.CheckDataType();
                 switch (dataTypeENUM)
                 {
@@ -1099,7 +1090,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                         {
                             List<ST_RANGE_INFO> RangeList = new List<ST_RANGE_INFO>();
                             Dictionary<int, List<ST_RANGE_INFO>> Dictionary_RADIO = new Dictionary<int, List<ST_RANGE_INFO>>();
-                            ClrMsfProfileRangeData Range = new ClrMsfProfileRangeData();
                             string szRange = "";
                             szRange = itemParam.GetRawData();
                             string szVal = "";
@@ -1423,7 +1413,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                     return false;
                 }
 
-                List<ClrMSF_Profile_ElemInfo> elemtEnumList = new List<ClrMSF_Profile_ElemInfo>();
                 EMSFDEF_PROFILE_DATATYPE dataTypeENUM = (EMSFDEF_PROFILE_DATATYPE)itemParam.CheckDataType();
                 switch (dataTypeENUM)
                 {
@@ -1822,7 +1811,6 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                     case EMSFDEF_PROFILE_DATATYPE.EMSFDEF_PROFILE_DATATYPE_CONDITION_REF:
                         {
                             List<ST_MULTIPLECONDITION_INFO> multiResult = new List<ST_MULTIPLECONDITION_INFO>();
-                            Dictionary<int, string> linkParamRange = new Dictionary<int, string>();
                             if (false == this.GetMultipleConditionRefData(itemInfo, ref multiResult))
                             {
                                 return false;
