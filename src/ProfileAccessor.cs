@@ -1158,7 +1158,7 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
             int iBracketS = szRangeStr.IndexOf(PROFILE_RANGE_MORE);
             int iComma = szRangeStr.IndexOf(PROFILE_RANGE_COMMA);
             int iBracketL = szRangeStr.IndexOf(PROFILE_RANGE_LESS);
-            int X = 0;
+            int iRefVal = 0;
 
             // The bound type is set before the bracket is located so that an opening "(" can
             // override it to UNDER. A string with neither "[" nor "(" is rejected, and nothing has
@@ -1184,12 +1184,12 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                 // condition row.
                 if (true == szVal.Contains("$"))
                 {// 値に（”$”が含まれていたら）上記で調べた"ブロック":"項目"を調べる
-                    if (false == GetRefRangeInfo(szSectionName, szVal, out X, false, iKeyVal))
+                    if (false == GetRefRangeInfo(szSectionName, szVal, out iRefVal, false, iKeyVal))
                     {
                         return false;
                     }
 
-                    stTempRange.rangeValue = X;
+                    stTempRange.rangeValue = iRefVal;
                 }
                 else
                 {
@@ -1219,12 +1219,12 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
                 szVal = szRangeStr.Substring(iComma + 1, iBracketL - (iComma + 1));
                 if (true == szVal.Contains("$"))
                 {// 値に（”$”が含まれていたら）上記で調べた"ブロック":"項目"を調べる
-                    if (false == GetRefRangeInfo(szSectionName, szVal, out X, true, iKeyVal))
+                    if (false == GetRefRangeInfo(szSectionName, szVal, out iRefVal, true, iKeyVal))
                     {
                         return false;
                     }
 
-                    stTempRange.rangeValue = X;
+                    stTempRange.rangeValue = iRefVal;
                 }
                 else
                 {
