@@ -790,8 +790,8 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
         {
             List<ClrMSF_Profile_ElemInfo> elemInfoList = new List<ClrMSF_Profile_ElemInfo>();
             int elementNum = 0;
-            ClrMSF_Profile_ElemInfo refInfoElemENUM = itemInfo.GetConditionRefInfo(ref elementNum);
-            refInfoElemENUM.Get(elemInfoList);
+            ClrMSF_Profile_ElemInfo refInfoElemCondition = itemInfo.GetConditionRefInfo(ref elementNum);
+            refInfoElemCondition.Get(elemInfoList);
             List<ClrMSF_Profile_ElemInfo> filteredElemList = elemInfoList.Skip(1).ToList();
             foreach (ClrMSF_Profile_ElemInfo elem in filteredElemList)
             {
@@ -863,8 +863,8 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
         {
             List<ClrMSF_Profile_ElemInfo> elemInfoList = new List<ClrMSF_Profile_ElemInfo>();
             int elementNum = 0;
-            ClrMSF_Profile_ElemInfo refInfoElemENUM = itemInfo.GetConditionRefInfo(ref elementNum);
-            refInfoElemENUM.Get(elemInfoList);
+            ClrMSF_Profile_ElemInfo refInfoElemCondition = itemInfo.GetConditionRefInfo(ref elementNum);
+            refInfoElemCondition.Get(elemInfoList);
             
             List<ClrMSF_Profile_ElemInfo> filteredElemList = elemInfoList.Skip(1).ToList();
             foreach (ClrMSF_Profile_ElemInfo elem in filteredElemList)
@@ -1543,8 +1543,8 @@ namespace Mileria.GXW3.Dialog.UnitTool.UnitToolOperation.Managed.UnitToolGroup.P
         {
             List<ClrMSF_Profile_ElemInfo> elemInfoList = new List<ClrMSF_Profile_ElemInfo>();
             int elementNum = 0;
-            ClrMSF_Profile_ElemInfo refInfoElemENUM = itemInfo.GetConditionRefInfo(ref elementNum);
-            refInfoElemENUM.Get(elemInfoList);
+            ClrMSF_Profile_ElemInfo refInfoElemCondition = itemInfo.GetConditionRefInfo(ref elementNum);
+            refInfoElemCondition.Get(elemInfoList);
 
             List<ClrMSF_Profile_ElemInfo> filteredElemList = elemInfoList.Skip(1).ToList();
             foreach (ClrMSF_Profile_ElemInfo elem in filteredElemList)
